@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace ScreenCutter
+{
+    public partial class App : Application
+    {
+    }
+}
