@@ -43,13 +43,15 @@ namespace ScreenCutter
 					screenHeight = bounds.Height;
 				}
 			}
-			this.Width = this.screenWidth;
-			this.Height = this.screenHeight;
+			//the screens' bounds are in pixels, while the window's size is in device-independent units
+			DpiScale dpi = VisualTreeHelper.GetDpi(this);
+			this.Width = this.screenWidth / dpi.DpiScaleX;
+			this.Height = this.screenHeight / dpi.DpiScaleY;
 			ImageBrush brush = new ImageBrush();
-			// The overlay's own size is passed as the capture area, so the frozen picture starts
+			// The overlay's size in pixels is passed as the capture area, so the frozen picture starts
 			// at screen (0,0) and spans the summed widths by the tallest height; monitors left of
 			// or above the primary are not included.
-			Bitmap bitmap = NativeMethods.CaptureScreen(0, 0, Convert.ToInt32(this.Width), Convert.ToInt32(this.Height));
+			Bitmap bitmap = NativeMethods.CaptureScreen(0, 0, this.screenWidth, this.screenHeight);
 			ImageSource imgSource = NativeMethods.BitmapToImageSource(bitmap);
 			brush.ImageSource = imgSource;
 			// Fill stretches the snapshot over the whole window, so each overlay pixel lines up
@@ -71,13 +73,14 @@ namespace ScreenCutter
             }
             else if (e.RightButton == MouseButtonState.Pressed)//press the rightbutton of mouse to cut the the screen and size in selected path area
             {
-                // The window sits at (0,0), so window coordinates double as screen coordinates.
-                // Min and Abs let the drag go in any direction: from (300,200) to (100,50) this
-                // captures x=100, y=50, 200 by 150.
-                Bitmap bitmap = NativeMethods.CaptureScreen(Convert.ToInt32(Math.Min(beginPoint.X, endPoint.X)),
-                                                               Convert.ToInt32(Math.Min(beginPoint.Y, endPoint.Y)),
-                                                               Convert.ToInt32(Math.Abs(beginPoint.X - endPoint.X)),
-                                                               Convert.ToInt32(Math.Abs(beginPoint.Y - endPoint.Y)));
+                // The mouse points are device-independent; PointToScreen turns them into the screen
+                // pixels that CaptureScreen takes. Min and Abs let the drag go in any direction: from
+                // pixel (300,200) to (100,50) this captures x=100, y=50, 200 by 150.
+                System.Windows.Point begin = PointToScreen(beginPoint), end = PointToScreen(endPoint);
+                Bitmap bitmap = NativeMethods.CaptureScreen(Convert.ToInt32(Math.Min(begin.X, end.X)),
+                                                               Convert.ToInt32(Math.Min(begin.Y, end.Y)),
+                                                               Convert.ToInt32(Math.Abs(begin.X - end.X)),
+                                                               Convert.ToInt32(Math.Abs(begin.Y - end.Y)));
                 // CaptureScreen returns null for a zero width or height, e.g. a right click with
                 // no drag; the clipboard is then left unchanged and the overlay still closes.
                 if (bitmap != null)
