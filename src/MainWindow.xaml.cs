@@ -66,9 +66,9 @@ namespace ScreenCutter
         {
             if (e.LeftButton == MouseButtonState.Pressed)
             {
-                // Only the start point is reset here, so endPoint keeps the previous drag's value
-                // until the mouse moves.
-                beginPoint = e.GetPosition(null);
+                // A new press starts a new, empty selection, so a click without a drag selects nothing.
+                beginPoint = endPoint = e.GetPosition(null);
+                canvas.Width = canvas.Height = 0;
                 isMouseDown = true;
             }
             else if (e.RightButton == MouseButtonState.Pressed)//press the rightbutton of mouse to cut the the screen and size in selected path area
