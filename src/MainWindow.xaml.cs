@@ -53,6 +53,7 @@ namespace ScreenCutter
 			// or above the primary are not included.
 			Bitmap bitmap = NativeMethods.CaptureScreen(0, 0, this.screenWidth, this.screenHeight);
 			ImageSource imgSource = NativeMethods.BitmapToImageSource(bitmap);
+			bitmap.Dispose();
 			brush.ImageSource = imgSource;
 			// Fill stretches the snapshot over the whole window, so each overlay pixel lines up
 			// with the screen pixel it was captured from.
